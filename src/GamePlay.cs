@@ -270,6 +270,7 @@ public class GamePlay : MonoBehaviour
 		sol.transform.parent = Bg.transform;
 		sol.transform.localScale = soldier1.transform.localScale;
 		listOfHero.Add(sol);
+		progressNv1.GetComponent<UISprite>().fillAmount = 0;
 	}
 	
 	IEnumerator AddSol2()
@@ -279,6 +280,7 @@ public class GamePlay : MonoBehaviour
 		sol.transform.parent = Bg.transform;
 		sol.transform.localScale = soldier2.transform.localScale;
 		listOfHero.Add(sol);
+		progressNv2.GetComponent<UISprite>().fillAmount = 0;
 	}
 	
 	IEnumerator AddSol3()
@@ -288,6 +290,7 @@ public class GamePlay : MonoBehaviour
 		sol.transform.parent = Bg.transform;
 		sol.transform.localScale = soldier3.transform.localScale;
 		listOfHero.Add(sol);
+		progressNv3.GetComponent<UISprite>().fillAmount = 0;
 	}
 	
 	IEnumerator AddSol4()
@@ -297,6 +300,7 @@ public class GamePlay : MonoBehaviour
 		sol.transform.parent = Bg.transform;
 		sol.transform.localScale = soldier4.transform.localScale;
 		listOfHero.Add(sol);
+		progressNv4.GetComponent<UISprite>().fillAmount = 0;
 	}
 	
 	void AddBoss()
@@ -1068,7 +1072,7 @@ public class GamePlay : MonoBehaviour
 			coin -= PlayerPrefs.GetInt("cost1");
 			lblCoin.GetComponent<UILabel>().text = coin.ToString();
 			// A full progress bar marks this soldier as cooling down. checkCoin keeps the button
-			// off until something else brings fillAmount back to 0.
+			// off until AddSol1 has spawned the soldier and brought fillAmount back to 0.
 			progressNv1.GetComponent<UISprite>().fillAmount = 1;
 			btnNv1.GetComponent<UIButton>().enabled = false;
 		}
@@ -1123,6 +1127,10 @@ public class GamePlay : MonoBehaviour
 		}
 		else
 		{
+			// The used skill's fill is back at 0 as the cooldown ends, so checkSkill lets it go.
+			progressSkill1.GetComponent<UISprite>().fillAmount = 0;
+			progressSkill2.GetComponent<UISprite>().fillAmount = 0;
+			progressSkill3.GetComponent<UISprite>().fillAmount = 0;
 			// A hero_level of 0 or below matches no branch, so the covers keep their last state.
 			if(PlayerPrefs.GetInt("hero_level") >= 1 && PlayerPrefs.GetInt("hero_level")  < 5)
 			{
