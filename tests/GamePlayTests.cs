@@ -85,6 +85,7 @@ public class GamePlayTests : GameTest
 		Wait (0.1);
 		Assert.False (On ("btnNv1"));
 		Assert.Null (Find ("bg_dark1"));
+		Assert.True (On ("btnNv3"));
 		Assert.False (On ("btnNv4"));
 		Assert.NotNull (Find ("bg_dark4"));
 		Click ("btnNv1");
@@ -150,6 +151,19 @@ public class GamePlayTests : GameTest
 		Assert.Equal (1 - 20f / 2500, Fill (Hero ().GetComponent<Hero_Controller> ().blood_bar), 4);
 		Assert.Equal (1 - 20f / 2500, Fill (Find ("health_bar_hero")), 4);
 		Assert.Equal ("Level.5", Text ("lblLevelHero"));
+	}
+
+	/// <summary>Hero_Controller.CheckLevel's table at its bounds, as lblLevelHero shows it.</summary>
+	[Theory]
+	[InlineData (100, "Level.1")]
+	[InlineData (101, "Level.2")]
+	[InlineData (5300, "Level.14")]
+	[InlineData (5301, "Level.15(MAX)")]
+	public void HeroLevelFollowsExpUpToTheMaximum (int exp, string label)
+	{
+		Play (1, exp: exp);
+		Wait (0.1);
+		Assert.Equal (label, Text ("lblLevelHero"));
 	}
 
 	[Fact]
