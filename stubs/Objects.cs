@@ -13,7 +13,7 @@ namespace UnityEngine
 
 		internal bool destroyed;
 		internal int id = ++ids;
-		static int ids;
+		internal static int ids;
 
 		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation)
 		{
@@ -55,8 +55,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get; private set; }
-
-		public bool activeSelf { get { return active; } }
 
 		internal bool activeInHierarchy {
 			get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
@@ -141,8 +139,6 @@ namespace UnityEngine
 
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
-
 		public AudioSource audio { get { return gameObject.audio; } }
 
 		public T GetComponent<T> ()
@@ -158,7 +154,7 @@ namespace UnityEngine
 		internal Component Clone ()
 		{
 			Component c = (Component)MemberwiseClone ();
-			c.id = new Object ().id;
+			c.id = ++ids;
 			c.Copied ();
 			return c;
 		}
@@ -212,8 +208,6 @@ namespace UnityEngine
 				position = world;
 			}
 		}
-
-		public int childCount { get { return children.Count; } }
 
 		public Transform GetChild (int index)
 		{
