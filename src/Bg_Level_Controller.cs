@@ -84,12 +84,11 @@ public class Bg_Level_Controller : MonoBehaviour {
 			Lv5.SetActive(true);
 			break;
 		// From 6 on, a map the player has already passed shows all five buttons with the highlight
-		// on Lv5. "level" gets player_level minus 5 for each map between it and the current one,
-		// e.g. player_level 13 gives 3 on map 1 and 8 on map 2.
+		// on Lv5, and "level" gets that stage, 5 on map 1 and 10 on map 2.
 		case 6:
 			if(PlayerPrefs.GetInt("map") == 1) {
 				Lv_Selected.transform.position = Lv5.transform.position;
-				PlayerPrefs.SetInt("level",1);
+				PlayerPrefs.SetInt("level",5);
 				Lv1.SetActive(true);
 				Lv2.SetActive(true);
 				Lv3.SetActive(true);
@@ -116,7 +115,7 @@ public class Bg_Level_Controller : MonoBehaviour {
 		case 7:
 			if(PlayerPrefs.GetInt("map") == 1) {
 				Lv_Selected.transform.position = Lv5.transform.position;
-				PlayerPrefs.SetInt("level",2);
+				PlayerPrefs.SetInt("level",5);
 				Lv1.SetActive(true);
 				Lv2.SetActive(true);
 				Lv3.SetActive(true);
@@ -137,7 +136,7 @@ public class Bg_Level_Controller : MonoBehaviour {
 		case 8:
 			if(PlayerPrefs.GetInt("map") == 1) {
 				Lv_Selected.transform.position = Lv5.transform.position;
-				PlayerPrefs.SetInt("level",3);
+				PlayerPrefs.SetInt("level",5);
 				Lv1.SetActive(true);
 				Lv2.SetActive(true);
 				Lv3.SetActive(true);
@@ -158,7 +157,7 @@ public class Bg_Level_Controller : MonoBehaviour {
 		case 9:
 			if(PlayerPrefs.GetInt("map") == 1) {
 				Lv_Selected.transform.position = Lv5.transform.position;
-				PlayerPrefs.SetInt("level",4);
+				PlayerPrefs.SetInt("level",5);
 				Lv1.SetActive(true);
 				Lv2.SetActive(true);
 				Lv3.SetActive(true);
@@ -198,7 +197,7 @@ public class Bg_Level_Controller : MonoBehaviour {
 		case 11:
 			if(PlayerPrefs.GetInt("map") == 1) {
 				Lv_Selected.transform.position = Lv5.transform.position;
-				PlayerPrefs.SetInt("level", 1);
+				PlayerPrefs.SetInt("level", 5);
 				Lv1.SetActive(true);
 				Lv2.SetActive(true);
 				Lv3.SetActive(true);
@@ -207,7 +206,7 @@ public class Bg_Level_Controller : MonoBehaviour {
 			}
 			else if(PlayerPrefs.GetInt("map") == 2) {
 				Lv_Selected.transform.position = Lv5.transform.position;
-				PlayerPrefs.SetInt("level", 6);
+				PlayerPrefs.SetInt("level", 10);
 				Lv1.SetActive(true);
 				Lv2.SetActive(true);
 				Lv3.SetActive(true);
@@ -226,7 +225,7 @@ public class Bg_Level_Controller : MonoBehaviour {
 		case 12:
 			if(PlayerPrefs.GetInt("map") == 1) {
 				Lv_Selected.transform.position = Lv5.transform.position;
-				PlayerPrefs.SetInt("level", 2);
+				PlayerPrefs.SetInt("level", 5);
 				Lv1.SetActive(true);
 				Lv2.SetActive(true);
 				Lv3.SetActive(true);
@@ -235,7 +234,7 @@ public class Bg_Level_Controller : MonoBehaviour {
 			}
 			else if(PlayerPrefs.GetInt("map") == 2) {
 				Lv_Selected.transform.position = Lv5.transform.position;
-				PlayerPrefs.SetInt("level", 7);
+				PlayerPrefs.SetInt("level", 10);
 				Lv1.SetActive(true);
 				Lv2.SetActive(true);
 				Lv3.SetActive(true);
@@ -254,7 +253,7 @@ public class Bg_Level_Controller : MonoBehaviour {
 		case 13:
 			if(PlayerPrefs.GetInt("map") == 1) {
 				Lv_Selected.transform.position = Lv5.transform.position;
-				PlayerPrefs.SetInt("level",3);
+				PlayerPrefs.SetInt("level",5);
 				Lv1.SetActive(true);
 				Lv2.SetActive(true);
 				Lv3.SetActive(true);
@@ -263,7 +262,7 @@ public class Bg_Level_Controller : MonoBehaviour {
 			}
 			else if(PlayerPrefs.GetInt("map") == 2) {
 				Lv_Selected.transform.position = Lv5.transform.position;
-				PlayerPrefs.SetInt("level", 8);
+				PlayerPrefs.SetInt("level", 10);
 				Lv1.SetActive(true);
 				Lv2.SetActive(true);
 				Lv3.SetActive(true);
@@ -282,7 +281,7 @@ public class Bg_Level_Controller : MonoBehaviour {
 		case 14:
 			if(PlayerPrefs.GetInt("map") == 1) {
 				Lv_Selected.transform.position = Lv5.transform.position;
-				PlayerPrefs.SetInt("level",4);
+				PlayerPrefs.SetInt("level",5);
 				Lv1.SetActive(true);
 				Lv2.SetActive(true);
 				Lv3.SetActive(true);
@@ -293,7 +292,7 @@ public class Bg_Level_Controller : MonoBehaviour {
 			// so the result is the same as with else.
 			if(PlayerPrefs.GetInt("map") == 2) {
 				Lv_Selected.transform.position = Lv5.transform.position;
-				PlayerPrefs.SetInt("level", 9);
+				PlayerPrefs.SetInt("level", 10);
 				Lv1.SetActive(true);
 				Lv2.SetActive(true);
 				Lv3.SetActive(true);

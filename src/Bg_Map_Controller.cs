@@ -280,15 +280,17 @@ public class Bg_Map_Controller : MonoBehaviour {
 		}
 		else {
 			
+			// The panel that closes is kept, and the flags are cleared now, so that a panel opened
+			// during the shrink is neither destroyed nor blocked.
+			GameObject closing = bgLevel1;
+			bglevel1Enable = false;
+			bglevel2Enable = false;
+			bglevel3Enable = false;
 			iTween.ScaleTo(bgLevel1, iTween.Hash("scale", new Vector3(0.1f, 0.1f, 0f), "time", 0.4f));        
 			// Waits for the 0.4 s shrink to finish before destroying, so the tween still has an
 			// object to act on.
 			yield return new WaitForSeconds(0.4f);
-			Destroy (bgLevel1);
-			
-			bglevel1Enable = false;
-			bglevel2Enable = false;
-			bglevel3Enable = false;
+			Destroy (closing);
 			
 		}
 	}
@@ -312,12 +314,13 @@ public class Bg_Map_Controller : MonoBehaviour {
 		}
 		else {
 			
-			iTween.ScaleTo(bgLevel2, iTween.Hash("scale", new Vector3(0.1f, 0.1f, 0f), "time", 0.4f));        
-			yield return new WaitForSeconds(0.4f);
-			Destroy (bgLevel2);
+			GameObject closing = bgLevel2;
 			bglevel1Enable = false;
 			bglevel2Enable = false;
 			bglevel3Enable = false;
+			iTween.ScaleTo(bgLevel2, iTween.Hash("scale", new Vector3(0.1f, 0.1f, 0f), "time", 0.4f));        
+			yield return new WaitForSeconds(0.4f);
+			Destroy (closing);
 			
 		}
 	}
@@ -341,12 +344,13 @@ public class Bg_Map_Controller : MonoBehaviour {
 		}
 		else {
 			
-			iTween.ScaleTo(bgLevel3, iTween.Hash("scale", new Vector3(0.1f, 0.1f, 0f), "time", 0.4f));        
-			yield return new WaitForSeconds(0.4f);
-			Destroy (bgLevel3);
+			GameObject closing = bgLevel3;
 			bglevel1Enable = false;
 			bglevel2Enable = false;
 			bglevel3Enable = false;
+			iTween.ScaleTo(bgLevel3, iTween.Hash("scale", new Vector3(0.1f, 0.1f, 0f), "time", 0.4f));        
+			yield return new WaitForSeconds(0.4f);
+			Destroy (closing);
 			
 		}
 	}

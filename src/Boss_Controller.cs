@@ -61,7 +61,7 @@ public class Boss_Controller : MonoBehaviour
         }
 
         // Puts the nearest hero at index 0, which the range check below reads.
-        if (GamePlay.listOfEnemy.Count > 1)
+        if (GamePlay.listOfHero.Count > 1)
             SortList(GamePlay.listOfHero);
 
         if (GamePlay.listOfHero.Count == 0)
@@ -195,8 +195,8 @@ public class Boss_Controller : MonoBehaviour
         }
         else if (coll.gameObject.tag == "ice")
         {
-            // Ice ticks once a second. Fire and ice share BloodCountDown, so the first
-            // CancelInvoke stops both.
+            // Ice ticks once a second. Fire and ice share BloodCountDown, so the one that ends
+            // first starts the other's ticks again.
             InvokeRepeating("BloodCountDown", 0, 1f);
             StartCoroutine(DeEffectIce());
         }
@@ -321,6 +321,8 @@ public class Boss_Controller : MonoBehaviour
         yield return new WaitForSeconds(10f);
         CancelInvoke("BloodCountDown");
         iceEff = false;
+        if (fireEff)
+            InvokeRepeating("BloodCountDown", 0.1f, 0.1f);
         if (lightEff)
         {
             speed = 0f;
@@ -345,7 +347,8 @@ public class Boss_Controller : MonoBehaviour
             }
             else
             {
-                child.GetComponent<UISprite>().color = new Color32(255, 255, 255, 255);
+                if (child.name != "Blood_Progress")
+                    child.GetComponent<UISprite>().color = new Color32(255, 255, 255, 255);
             }
         }
     }
@@ -356,6 +359,8 @@ public class Boss_Controller : MonoBehaviour
         yield return new WaitForSeconds(10f);
         CancelInvoke("BloodCountDown");
         fireEff = false;
+        if (iceEff)
+            InvokeRepeating("BloodCountDown", 1f, 1f);
         foreach (Transform child in transform)
         {
             if (iceEff)
@@ -370,7 +375,8 @@ public class Boss_Controller : MonoBehaviour
             }
             else
             {
-                child.GetComponent<UISprite>().color = new Color32(255, 255, 255, 255);
+                if (child.name != "Blood_Progress")
+                    child.GetComponent<UISprite>().color = new Color32(255, 255, 255, 255);
             }
         }
     }
@@ -397,7 +403,8 @@ public class Boss_Controller : MonoBehaviour
             }
             else
             {
-                child.GetComponent<UISprite>().color = new Color32(255, 255, 255, 255);
+                if (child.name != "Blood_Progress")
+                    child.GetComponent<UISprite>().color = new Color32(255, 255, 255, 255);
             }
         }
     }

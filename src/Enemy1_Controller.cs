@@ -15,6 +15,10 @@ public class Enemy1_Controller : MonoBehaviour
     /// </summary>
     public static string trig;
     public static int damage;
+    /// <summary>
+    /// The Enemy1 whose Attack set damage last: only its Idle clears it.
+    /// </summary>
+    static Enemy1_Controller striker;
     public GameObject blood_bar;
     public GameObject thunder_effect2;
     public GameObject blood_action;
@@ -74,7 +78,7 @@ public class Enemy1_Controller : MonoBehaviour
         }
 
         // Puts the nearest hero at index 0 for the range check below.
-        if (GamePlay.listOfEnemy.Count > 1)
+        if (GamePlay.listOfHero.Count > 1)
             SortList(GamePlay.listOfHero);
 
         if (GamePlay.listOfHero.Count == 0)
@@ -152,12 +156,15 @@ public class Enemy1_Controller : MonoBehaviour
 
     void Idle()
     {
-        // Clears the shared damage. Attack sets it back to 10 × level.
-        damage = 0;
+        // Clears the shared damage if this enemy set it, so that another Enemy1's swing still
+        // lands. Attack sets it back to 10 × level.
+        if (striker == this)
+            damage = 0;
     }
 
     void Attack()
     {
+        striker = this;
         gameObject.GetComponent<AudioSource>().PlayOneShot(attackSound);
         gameObject.GetComponent<AudioSource>().PlayOneShot(attackSound2);
 
@@ -212,8 +219,8 @@ public class Enemy1_Controller : MonoBehaviour
         }
         else if (coll.gameObject.tag == "ice")
         {
-            // Ice ticks once a second. Fire and ice share BloodCountDown, so the first
-            // CancelInvoke stops both.
+            // Ice ticks once a second. Fire and ice share BloodCountDown, so the one that ends
+            // first starts the other's ticks again.
             InvokeRepeating("BloodCountDown", 0, 1f);
             StartCoroutine(DeEffectIce());
         }
@@ -316,6 +323,8 @@ public class Enemy1_Controller : MonoBehaviour
         yield return new WaitForSeconds(10f);
         CancelInvoke("BloodCountDown");
         iceEff = false;
+        if (fireEff)
+            InvokeRepeating("BloodCountDown", 0.1f, 0.1f);
         if (lightEff)
         {
             speed = 0f;
@@ -340,7 +349,8 @@ public class Enemy1_Controller : MonoBehaviour
             }
             else
             {
-                child.GetComponent<UISprite>().color = new Color32(255, 255, 255, 255);
+                if (child.name != "Blood_Progress")
+                    child.GetComponent<UISprite>().color = new Color32(255, 255, 255, 255);
             }
         }
     }
@@ -350,6 +360,8 @@ public class Enemy1_Controller : MonoBehaviour
         yield return new WaitForSeconds(10f);
         CancelInvoke("BloodCountDown");
         fireEff = false;
+        if (iceEff)
+            InvokeRepeating("BloodCountDown", 1f, 1f);
         foreach (Transform child in transform)
         {
             if (iceEff)
@@ -364,7 +376,8 @@ public class Enemy1_Controller : MonoBehaviour
             }
             else
             {
-                child.GetComponent<UISprite>().color = new Color32(255, 255, 255, 255);
+                if (child.name != "Blood_Progress")
+                    child.GetComponent<UISprite>().color = new Color32(255, 255, 255, 255);
             }
         }
     }
@@ -391,7 +404,8 @@ public class Enemy1_Controller : MonoBehaviour
             }
             else
             {
-                child.GetComponent<UISprite>().color = new Color32(255, 255, 255, 255);
+                if (child.name != "Blood_Progress")
+                    child.GetComponent<UISprite>().color = new Color32(255, 255, 255, 255);
             }
         }
     }

@@ -58,7 +58,7 @@ public class Enemy2_Controller : MonoBehaviour {
 			Destroy(this.gameObject);
 			GamePlay.listOfEnemy.Remove (this.gameObject);
 		}
-		if (GamePlay.listOfEnemy.Count > 1) {
+		if (GamePlay.listOfHero.Count > 1) {
 			// Sorting puts the closest hero at index 0, which the range check below relies on.
 			SortList(GamePlay.listOfHero);
 		}
@@ -251,9 +251,13 @@ public class Enemy2_Controller : MonoBehaviour {
 	}
 	IEnumerator DeEffectIce(){
 		yield return new WaitForSeconds (10f);
-		// Cancelling here also stops a running fire burn, since both use the same method name.
+		// Also cancels any fire burn, because both share one repeating method, so a burn still
+		// running starts again.
 		CancelInvoke ("BloodCountDown");
 		iceEff = false;
+		if(fireEff){
+			InvokeRepeating("BloodCountDown",0.1f,0.1f);
+		}
 		if(lightEff){
 			speed = 0;
 			anim.GetComponentInChildren<Animator>().speed = 0;
@@ -275,7 +279,9 @@ public class Enemy2_Controller : MonoBehaviour {
 				}
 			}
 			else{
-				child.GetComponent<UISprite>().color = new Color32(255,255,255,255);
+				if(child.name != "Blood_Progress"){
+					child.GetComponent<UISprite>().color = new Color32(255,255,255,255);
+				}
 			}
 		}
 	}
@@ -283,6 +289,9 @@ public class Enemy2_Controller : MonoBehaviour {
 		yield return new WaitForSeconds (10f);
 		CancelInvoke ("BloodCountDown");
 		fireEff = false;
+		if(iceEff){
+			InvokeRepeating("BloodCountDown",1,1);
+		}
 		foreach(Transform child in transform){
 			if(iceEff){
 				if(child.name != "Blood_Progress"){
@@ -295,7 +304,9 @@ public class Enemy2_Controller : MonoBehaviour {
 				}
 			}
 			else{
-				child.GetComponent<UISprite>().color = new Color32(255,255,255,255);
+				if(child.name != "Blood_Progress"){
+					child.GetComponent<UISprite>().color = new Color32(255,255,255,255);
+				}
 			}
 		}
 	}
@@ -318,7 +329,9 @@ public class Enemy2_Controller : MonoBehaviour {
 				}
 			}
 			else{
-				child.GetComponent<UISprite>().color = new Color32(255,255,255,255);
+				if(child.name != "Blood_Progress"){
+					child.GetComponent<UISprite>().color = new Color32(255,255,255,255);
+				}
 			}
 		}
 	}

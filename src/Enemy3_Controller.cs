@@ -21,6 +21,10 @@ public class Enemy3_Controller : MonoBehaviour {
 	private bool lightEff ;
 	private float health_start;
 	public static int damage;
+	/// <summary>
+	/// The Enemy3 whose Attack set damage last: only its Idle clears it.
+	/// </summary>
+	static Enemy3_Controller striker;
 	public AudioClip attackSound2;
 	public AudioClip attackSound;
 	void Start () {
@@ -56,7 +60,7 @@ public class Enemy3_Controller : MonoBehaviour {
 			// frame ends.
 			GamePlay.listOfEnemy.Remove (this.gameObject);
 		}
-		if (GamePlay.listOfEnemy.Count > 1) {
+		if (GamePlay.listOfHero.Count > 1) {
 			// Keeps the closest hero at index 0 for the range test below.
 			SortList(GamePlay.listOfHero);
 		}
@@ -126,13 +130,16 @@ public class Enemy3_Controller : MonoBehaviour {
 		Destroy (ef, 0.5f);
 	}
 	/// <summary>
-	/// Zeroing the shared static damage stops hits from landing outside the attack window; it
-	/// affects all instances.
+	/// Zeroing the shared static damage stops hits from landing outside the attack window. Only
+	/// the enemy that set it clears it, so that another Enemy3's swing still lands.
 	/// </summary>
 	void Idle(){
-		damage = 0;
+		if(striker == this){
+			damage = 0;
+		}
 	}
 	void Attack(){
+		striker = this;
 		GetComponent<AudioSource> ().PlayOneShot (attackSound);
 		GetComponent<AudioSource> ().PlayOneShot (attackSound2);
 		// Restores damage from the saved level when the attack starts.
@@ -243,9 +250,13 @@ public class Enemy3_Controller : MonoBehaviour {
 	}
 	IEnumerator DeEffectIce(){
 		yield return new WaitForSeconds (10f);
-		// Also cancels any fire burn, because both share one repeating method.
+		// Also cancels any fire burn, because both share one repeating method, so a burn still
+		// running starts again.
 		CancelInvoke ("BloodCountDown");
 		iceEff = false;
+		if(fireEff){
+			InvokeRepeating("BloodCountDown",0.1f,0.1f);
+		}
 		if(lightEff){
 			speed = 0;
 			anim.GetComponentInChildren<Animator>().speed = 0;
@@ -266,7 +277,9 @@ public class Enemy3_Controller : MonoBehaviour {
 				}
 			}
 			else{
-				child.GetComponent<UISprite>().color = new Color32(255,255,255,255);
+				if(child.name != "Blood_Progress"){
+					child.GetComponent<UISprite>().color = new Color32(255,255,255,255);
+				}
 			}
 		}
 	}
@@ -274,6 +287,9 @@ public class Enemy3_Controller : MonoBehaviour {
 		yield return new WaitForSeconds (10f);
 		CancelInvoke ("BloodCountDown");
 		fireEff = false;
+		if(iceEff){
+			InvokeRepeating("BloodCountDown",1,1);
+		}
 		foreach(Transform child in transform){
 			if(iceEff){
 				if(child.name != "Blood_Progress"){
@@ -286,7 +302,9 @@ public class Enemy3_Controller : MonoBehaviour {
 				}
 			}
 			else{
-				child.GetComponent<UISprite>().color = new Color32(255,255,255,255);
+				if(child.name != "Blood_Progress"){
+					child.GetComponent<UISprite>().color = new Color32(255,255,255,255);
+				}
 			}
 		}
 	}
@@ -308,7 +326,9 @@ public class Enemy3_Controller : MonoBehaviour {
 				}
 			}
 			else{
-				child.GetComponent<UISprite>().color = new Color32(255,255,255,255);
+				if(child.name != "Blood_Progress"){
+					child.GetComponent<UISprite>().color = new Color32(255,255,255,255);
+				}
 			}
 		}
 	}

@@ -72,9 +72,8 @@ public class Enemy4_Controller : MonoBehaviour {
 			GamePlay.listOfEnemy.Remove (this.gameObject);
 		}
 
-		// The enemy count is checked, but the hero list is what gets sorted, so listOfHero[0] is
-		// the target below.
-		if (GamePlay.listOfEnemy.Count > 1) {
+		// Sorting puts the nearest hero at listOfHero[0], the target below.
+		if (GamePlay.listOfHero.Count > 1) {
 			SortList (GamePlay.listOfHero);		
 		}
 
@@ -206,7 +205,7 @@ public class Enemy4_Controller : MonoBehaviour {
 		}
 		else if (coll.gameObject.tag == "ice") {
 			// Ice ticks once per second; DeEffectFire and DeEffectIce both cancel every
-			// BloodCountDown, so one ending also stops the other's damage.
+			// BloodCountDown, so the one that ends starts the other's ticks again.
 			InvokeRepeating ("BloodCountDown", 0, 1);
 			StartCoroutine (DeEffectIce ());
 
@@ -282,6 +281,9 @@ public class Enemy4_Controller : MonoBehaviour {
 		yield return new WaitForSeconds (10);
 		CancelInvoke ("BloodCountDown");
 		iceEff = false;
+		if (fireEff) {
+			InvokeRepeating ("BloodCountDown", 0.1f, 0.1f);
+		}
 		if (lightEff) {
 			speed = 0;
 			anim.GetComponentInChildren<Animator> ().speed = 0;
@@ -303,8 +305,9 @@ public class Enemy4_Controller : MonoBehaviour {
 				}
 			}
 			else{
-				// White reaches every child, including the health bar.
-				child.GetComponent<UISprite> ().color = new Color32 (255, 255, 255, 255);
+				if (child.name != "Blood_Progress") {
+					child.GetComponent<UISprite> ().color = new Color32 (255, 255, 255, 255);
+				}
 			}
 		}
 	}
@@ -313,6 +316,9 @@ public class Enemy4_Controller : MonoBehaviour {
 		yield return new WaitForSeconds (10);
 		CancelInvoke ("BloodCountDown");
 		fireEff = false;
+		if (iceEff) {
+			InvokeRepeating ("BloodCountDown", 1, 1);
+		}
 		foreach (Transform child in transform) {
 			if(iceEff){
 				if (child.name != "Blood_Progress") {
@@ -325,7 +331,9 @@ public class Enemy4_Controller : MonoBehaviour {
 				}
 			}
 			else{
-				child.GetComponent<UISprite> ().color = new Color32 (255, 255, 255, 255);
+				if (child.name != "Blood_Progress") {
+					child.GetComponent<UISprite> ().color = new Color32 (255, 255, 255, 255);
+				}
 			}
 		}
 	}
@@ -349,7 +357,9 @@ public class Enemy4_Controller : MonoBehaviour {
 				}
 			}
 			else{
-				child.GetComponent<UISprite> ().color = new Color32 (255, 255, 255, 255);
+				if (child.name != "Blood_Progress") {
+					child.GetComponent<UISprite> ().color = new Color32 (255, 255, 255, 255);
+				}
 			}
 		}
 	}

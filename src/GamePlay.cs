@@ -1434,6 +1434,7 @@ public class GamePlay : MonoBehaviour
 	
 	void Update ()
 	{
+		DetectTouch();
 		checkCoin();
 		checkSkill();
 		CheckStarSol();
@@ -1482,11 +1483,6 @@ public class GamePlay : MonoBehaviour
 		}
 	}
 	
-	void FixedUpdate()
-	{
-		DetectTouch();
-	}
-	
 	/// <summary>
 	/// Only the first frame of a touch counts. A touch above y -0.508… sets the hero's facing by
 	/// its side of the hero; a touch exactly at the hero's x changes nothing.
@@ -1498,12 +1494,12 @@ public class GamePlay : MonoBehaviour
 			if (touch.phase == TouchPhase.Began)
 			{
 				Vector3 wp = gameObject.camera.ScreenToWorldPoint(touch.position);
-				// This compares against the hero prefab's position, not the spawned hero instance.
-				if(wp.x > hero.transform.position.x && wp.y > -0.5083334f)
+				// This compares against the spawned hero, the one object tagged "hero" in the scene.
+				if(wp.x > GameObject.FindGameObjectWithTag("hero").transform.position.x && wp.y > -0.5083334f)
 				{
 					Hero_Controller.moveAward = true;
 				}
-				else if(wp.x < hero.transform.position.x && wp.y > -0.5083334f)
+				else if(wp.x < GameObject.FindGameObjectWithTag("hero").transform.position.x && wp.y > -0.5083334f)
 				{
 					Hero_Controller.moveAward = false;
 				}

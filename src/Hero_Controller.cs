@@ -160,14 +160,14 @@ public class Hero_Controller : MonoBehaviour
 			
 			if(GamePlay.listOfEnemy.Count == 0)
 			{
-				if(GamePlay.skill_enable1 || GamePlay.skill_enable2 || GamePlay.skill_enable3)
+				if((GamePlay.skill_enable1 || GamePlay.skill_enable2 || GamePlay.skill_enable3) && status)
 				{
 					speed = 0;
 					trig = "skill";
 					anim.SetTrigger(trig);
 				}
 				else
-					if(!GamePlay.skill_enable1 && !GamePlay.skill_enable2 && !GamePlay.skill_enable3)
+					if(!GamePlay.skill_enable1 && !GamePlay.skill_enable2 && !GamePlay.skill_enable3 && status)
 				{
 					speed = .18f;
 					trig = "idle";

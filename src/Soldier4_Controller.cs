@@ -15,6 +15,10 @@ public class Soldier4_Controller : MonoBehaviour
     /// Static, so all Soldier4 instances share one damage value, which the enemies read.
     /// </summary>
     public static int damage;
+    /// <summary>
+    /// The Soldier4 whose Attack set damage last: only its Idle clears it.
+    /// </summary>
+    static Soldier4_Controller striker;
     public GameObject blood_bar;
     public GameObject blood_action;
     public GameObject die_effect;
@@ -102,15 +106,18 @@ public class Soldier4_Controller : MonoBehaviour
     }
 
     /// <summary>
-    /// Zeroes damage between swings, so contact outside an attack deals nothing.
+    /// Zeroes damage between swings, so contact outside an attack deals nothing. Only the soldier
+    /// that set it clears it, so that another Soldier4's swing still lands.
     /// </summary>
     void Idle()
     {
-        damage = 0;
+        if (striker == this)
+            damage = 0;
     }
 
     void Attack()
     {
+        striker = this;
         gameObject.GetComponent<AudioSource>().PlayOneShot(attackSound);
         damage = PlayerPrefs.GetInt("dame4");
     }

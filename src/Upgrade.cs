@@ -772,10 +772,9 @@ public class Upgrade : MonoBehaviour {
 	public void OnClickUpgrade ()
 	{
 		audio.PlayOneShot (this.btnClick);
-		// The check is strictly greater, so coins equal to the price are not enough. For type 1 at
-		// level 0 the price is 1000, so 1001 coins are needed. The price comes from the last
-		// CheckPrice, which ran for the current level.
-		if (PlayerPrefs.GetInt ("coin") > price) {
+		// Coins equal to the price are enough: for type 1 at level 0 the price is 1000. The price
+		// comes from the last CheckPrice, which ran for the current level.
+		if (PlayerPrefs.GetInt ("coin") >= price) {
 			// Unpause so the one-second delay1 coroutine and the star punch can run. delay1 sets
 			// the time scale back to 0.
 			Time.timeScale = 1;

@@ -121,6 +121,22 @@ public class GamePlayTests : GameTest
 		Assert.InRange (Fill (soldier.GetComponent<Soldier1_Controller> ().blood_bar), 0.8f, 0.99f);
 	}
 
+	/// <summary>The second soldier swings half a cycle after the first: both land their hits.</summary>
+	[Fact]
+	public void TwoSoldiersOfOneTypeBothHit ()
+	{
+		Play (1, coin: 1000);
+		Steer (false);
+		Wait (0.1);
+		Click ("btnNv1");
+		Wait (1.5);
+		Click ("btnNv1");
+		WaitUntil (() => Bar ("enemy1(Clone)") < 0.8f, 20);
+		float bar = Bar ("enemy1(Clone)");
+		Wait (3);
+		Assert.Equal (bar - 3 * 20f / 200, Bar ("enemy1(Clone)"), 3);
+	}
+
 	[Fact]
 	public void SoldierWhoseHealthRunsOutLeavesTheHeroList ()
 	{

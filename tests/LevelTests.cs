@@ -53,7 +53,7 @@ public class LevelTests : GameTest
 		Assert.False (Find ("btnMap3").GetComponent<UIToggle> ().value);
 		Assert.Equal (1, PlayerPrefs.GetInt ("map"));
 		Assert.Equal (new[] { true, true, true, true, true }, Shown ());
-		Assert.Equal (2, PlayerPrefs.GetInt ("level"));
+		Assert.Equal (5, PlayerPrefs.GetInt ("level"));
 
 		Click ("btnMap1");
 		Wait (0.3);
@@ -63,6 +63,24 @@ public class LevelTests : GameTest
 		Click ("btnNext");
 		Wait (1.5);
 		Assert.Equal ("Level", Engine.loadedScene);
+
+		// A map switched on again, or another map switched on, while a panel shrinks.
+		Click ("btnMap1");
+		Wait (0.5);
+		Click ("btnMap1");
+		Wait (0.2);
+		Click ("btnMap1");
+		Wait (0.5);
+		Assert.NotNull (Find ("bgLevel(Clone)"));
+		Click ("btnMap2");
+		Wait (0.5);
+		Click ("btnMap2");
+		Wait (0.2);
+		Click ("btnMap1");
+		Wait (0.5);
+		Click ("btnNext");
+		Wait (1.1);
+		Assert.Equal ("GamePlay", Engine.loadedScene);
 	}
 
 	[Fact]
@@ -109,9 +127,9 @@ public class LevelTests : GameTest
 	[Theory]
 	[InlineData (3, null, 3, 3, 3)]
 	[InlineData (0, null, 0, 5, 1)]
-	[InlineData (8, "btnMap1", 3, 5, 5)]
-	[InlineData (14, "btnMap1", 4, 5, 5)]
-	[InlineData (14, "btnMap2", 9, 5, 5)]
+	[InlineData (8, "btnMap1", 5, 5, 5)]
+	[InlineData (14, "btnMap1", 5, 5, 5)]
+	[InlineData (14, "btnMap2", 10, 5, 5)]
 	[InlineData (14, null, 14, 4, 4)]
 	public void StagePanelFollowsProgressOnEachMap (int playerLevel, string map, int level, int shown, int selected)
 	{

@@ -87,6 +87,24 @@ public class SkillTests : GameTest
 		Assert.Equal (60 / 255f, Tint ().g, 3);
 	}
 
+	/// <summary>When fire, ice or thunder wears off, the tint goes but the health bar keeps its colour.</summary>
+	[Theory]
+	[InlineData (1, 0, 1, 9)]
+	[InlineData (2, 600, 1, 10.8)]
+	[InlineData (3, 2400, 2, 9)]
+	public void AnEffectEndingLeavesTheHealthBarItsColour (int skill, int exp, int level, double wait)
+	{
+		Play (level, exp: exp);
+		Wait (wait);
+		UISprite bar = Enemy ().GetComponent<Enemy1_Controller> ().blood_bar.GetComponent<UISprite> ();
+		bar.color = Color.black;
+		Click ("btnSkill" + skill);
+		Engine.Touch (0, 300);
+		Wait (10.5);
+		Assert.Equal (1, Tint ().g);
+		Assert.Equal (0, bar.color.g);
+	}
+
 	[Fact]
 	public void SkillsWaitForTheirLevelAndAreRefusedWhilePausedOrWhileTheHeroIsDown ()
 	{

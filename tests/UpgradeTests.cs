@@ -76,18 +76,18 @@ public class UpgradeTests : GameTest
 	[Fact]
 	public void UpgradingTakesThePriceAndWritesTheNextStats ()
 	{
-		Pause (1000);
+		Pause (999);
 		Click ("btn_Upgrade");
 		Assert.Equal (0, PlayerPrefs.GetInt ("level_sol1"));
-		Assert.Equal (1000, PlayerPrefs.GetInt ("coin"));
+		Assert.Equal (999, PlayerPrefs.GetInt ("coin"));
 
-		PlayerPrefs.SetInt ("coin", 1001);
+		PlayerPrefs.SetInt ("coin", 1000);
 		Click ("btn_Upgrade");
-		Assert.Equal (new[] { 1, 30, 600, 200, 1, 1 }, new[] {
+		Assert.Equal (new[] { 1, 30, 600, 200, 0, 0 }, new[] {
 			PlayerPrefs.GetInt ("level_sol1"), PlayerPrefs.GetInt ("dame1"), PlayerPrefs.GetInt ("health1"),
 			PlayerPrefs.GetInt ("cost1"), PlayerPrefs.GetInt ("coin"), GamePlay.coin
 		});
-		Assert.Equal (new[] { "1", "30", "60", "1000", "350", "1500" }, new[] {
+		Assert.Equal (new[] { "0", "30", "60", "1000", "350", "1500" }, new[] {
 			Text ("lbl_Monney"), Text ("lbl_Current_Dame"), Text ("lbl_Next_Dame"), Text ("lbl_Next_Health"),
 			Text ("lbl_Next_Cost"), Text ("lbl_Monney_Up")
 		});
