@@ -250,8 +250,8 @@ public class Enemy3_Controller : MonoBehaviour {
 	}
 	IEnumerator DeEffectIce(){
 		yield return new WaitForSeconds (10f);
-		// Also cancels any fire burn, because both share one repeating method, so a burn still
-		// running starts again.
+		// Also cancels any fire burn, because both share one repeating method; a burn still
+		// running starts again below.
 		CancelInvoke ("BloodCountDown");
 		iceEff = false;
 		if(fireEff){
