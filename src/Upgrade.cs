@@ -107,12 +107,12 @@ public class Upgrade : MonoBehaviour {
 		lbl_Monney.GetComponent<UILabel> ().text = PlayerPrefs.GetInt ("coin").ToString ();
 		// The effect turns 180 degrees each second in a linear loop. OnClickUpgrade only toggles
 		// whether it is shown.
-		iTween.RotateTo (effect, iTween.Hash (new object[] {
+		iTween.RotateTo (effect, iTween.Hash (
 			"rotation", new Vector3 (0f, 0f, 180f),
 			"time", 1,
 			"easetype", "linear",
 			"looptype", "loop"
-		}));
+		));
 	}
 	
 	// Update is called once per frame
@@ -148,13 +148,13 @@ public class Upgrade : MonoBehaviour {
 	/// </summary>
 	private void ActionStart ()
 	{
-		Vector3 position = this.btn_Sol1.transform.position;
-		Vector3 position2 = this.btn_Sol2.transform.position;
-		Vector3 position3 = this.btn_Sol3.transform.position;
-		Vector3 position4 = this.btn_Sol4.transform.position;
-		Vector3 position5 = this.btn_Home.transform.position;
-		Vector3 position6 = this.btn_Resume.transform.position;
-		Vector3 position7 = this.btn_Replay.transform.position;
+		Vector3 sol1Pos = this.btn_Sol1.transform.position;
+		Vector3 sol2Pos = this.btn_Sol2.transform.position;
+		Vector3 sol3Pos = this.btn_Sol3.transform.position;
+		Vector3 sol4Pos = this.btn_Sol4.transform.position;
+		Vector3 homePos = this.btn_Home.transform.position;
+		Vector3 resumePos = this.btn_Resume.transform.position;
+		Vector3 replayPos = this.btn_Replay.transform.position;
 		// This must run after the saved positions are taken, or the tweens would end at the
 		// shifted spot.
 		this.btn_Sol1.transform.position = new Vector3 (this.btn_Sol1.transform.position.x - 1f, this.btn_Sol1.transform.position.y, 0f);
@@ -164,13 +164,13 @@ public class Upgrade : MonoBehaviour {
 		this.btn_Home.transform.position = new Vector3 (this.btn_Home.transform.position.x + 1f, this.btn_Home.transform.position.y, 0f);
 		this.btn_Resume.transform.position = new Vector3 (this.btn_Resume.transform.position.x + 1f, this.btn_Resume.transform.position.y, 0f);
 		this.btn_Replay.transform.position = new Vector3 (this.btn_Replay.transform.position.x + 1f, this.btn_Replay.transform.position.y, 0f);
-		iTween.MoveTo (this.btn_Sol1, position, 0.2f);
-		iTween.MoveTo (this.btn_Sol2, position2, 0.2f);
-		iTween.MoveTo (this.btn_Sol3, position3, 0.2f);
-		iTween.MoveTo (this.btn_Sol4, position4, 0.2f);
-		iTween.MoveTo (this.btn_Home, position5, 0.2f);
-		iTween.MoveTo (this.btn_Resume, position6, 0.2f);
-		iTween.MoveTo (this.btn_Replay, position7, 0.2f);
+		iTween.MoveTo (this.btn_Sol1, sol1Pos, 0.2f);
+		iTween.MoveTo (this.btn_Sol2, sol2Pos, 0.2f);
+		iTween.MoveTo (this.btn_Sol3, sol3Pos, 0.2f);
+		iTween.MoveTo (this.btn_Sol4, sol4Pos, 0.2f);
+		iTween.MoveTo (this.btn_Home, homePos, 0.2f);
+		iTween.MoveTo (this.btn_Resume, resumePos, 0.2f);
+		iTween.MoveTo (this.btn_Replay, replayPos, 0.2f);
 	}
 
 	/// <summary>
@@ -395,16 +395,11 @@ public class Upgrade : MonoBehaviour {
 	/// </summary>
 	private void CheckUpgrade ()
 	{
-		int num;
-		int num2;
-		int num3;
-		int num4;
 		if (solIndex == 1) {
 			this.lbl_Current_Dame.GetComponent<UILabel> ().text = PlayerPrefs.GetInt ("dame1").ToString ();
 			this.lbl_Current_Health.GetComponent<UILabel> ().text = PlayerPrefs.GetInt ("health1").ToString ();
 			this.lbl_Current_Cost.GetComponent<UILabel> ().text = PlayerPrefs.GetInt ("cost1").ToString ();
-			num = this.levelSol;
-			switch (num) {
+			switch (this.levelSol) {
 			case 0:
 				this.nextDame1 = 30;
 				this.nextHealth1 = 600;
@@ -439,8 +434,7 @@ public class Upgrade : MonoBehaviour {
 				this.lbl_Current_Dame.GetComponent<UILabel> ().text = PlayerPrefs.GetInt ("dame2").ToString ();
 				this.lbl_Current_Health.GetComponent<UILabel> ().text = PlayerPrefs.GetInt ("health2").ToString ();
 				this.lbl_Current_Cost.GetComponent<UILabel> ().text = PlayerPrefs.GetInt ("cost2").ToString ();
-				num2 = this.levelSol;
-				switch (num2) {
+				switch (this.levelSol) {
 				case 0:
 					this.nextDame2 = 35;
 					this.nextHealth2 = 350;
@@ -475,8 +469,7 @@ public class Upgrade : MonoBehaviour {
 					this.lbl_Current_Dame.GetComponent<UILabel> ().text = PlayerPrefs.GetInt ("dame3").ToString ();
 					this.lbl_Current_Health.GetComponent<UILabel> ().text = PlayerPrefs.GetInt ("health3").ToString ();
 					this.lbl_Current_Cost.GetComponent<UILabel> ().text = PlayerPrefs.GetInt ("cost3").ToString ();
-					num3 = this.levelSol;
-					switch (num3) {
+					switch (this.levelSol) {
 					case 0:
 						this.nextDame3 = 50;
 						this.nextHealth3 = 800;
@@ -510,8 +503,7 @@ public class Upgrade : MonoBehaviour {
 					this.lbl_Current_Dame.GetComponent<UILabel> ().text = PlayerPrefs.GetInt ("dame4").ToString ();
 					this.lbl_Current_Health.GetComponent<UILabel> ().text = PlayerPrefs.GetInt ("health4").ToString ();
 					this.lbl_Current_Cost.GetComponent<UILabel> ().text = PlayerPrefs.GetInt ("cost4").ToString ();
-					num4 = this.levelSol;
-					switch (num4) {
+					switch (this.levelSol) {
 					case 0:
 						this.nextDame4 = 55;
 						this.nextHealth4 = 450;
