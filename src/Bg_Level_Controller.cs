@@ -39,7 +39,7 @@ public class Bg_Level_Controller : MonoBehaviour {
 		// In cases 1–5 only map 1 is reachable, so buttons up to the player's stage are shown and
 		// the highlight sits on that stage.
 		case 1: 
-			Lv_Selected.transform.position = new Vector3(Lv1.transform.position.x, Lv1.transform.position.y, Lv1.transform.position.z);
+			Lv_Selected.transform.position = Lv1.transform.position;
 			PlayerPrefs.SetInt("level",1);
 			Lv1.SetActive(true);
 			Lv2.SetActive(false);
@@ -288,9 +288,7 @@ public class Bg_Level_Controller : MonoBehaviour {
 				Lv4.SetActive(true);
 				Lv5.SetActive(true);
 			}
-			// With map 1 the branch above has already run, and this if then finds neither 2 nor 3,
-			// so the result is the same as with else.
-			if(PlayerPrefs.GetInt("map") == 2) {
+			else if(PlayerPrefs.GetInt("map") == 2) {
 				Lv_Selected.transform.position = Lv5.transform.position;
 				PlayerPrefs.SetInt("level", 10);
 				Lv1.SetActive(true);
@@ -346,7 +344,7 @@ public class Bg_Level_Controller : MonoBehaviour {
 	
 		// Stage clicks store the map-local number 1–5; OnCLickNext turns it into the overall stage
 		// number before gameplay loads.
-		Lv_Selected.transform.position = new Vector3(Lv1.transform.position.x, Lv1.transform.position.y, Lv1.transform.position.z);
+		Lv_Selected.transform.position = Lv1.transform.position;
 		PlayerPrefs.SetInt("level",1);
 	}
 	/// <summary>
