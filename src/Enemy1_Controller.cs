@@ -232,10 +232,8 @@ public class Enemy1_Controller : MonoBehaviour
         }
         else if (coll.gameObject.tag == "sword_sol1" && Soldier1_Controller.damage > 0)
         {
-            {
-                health -= Soldier1_Controller.damage;
-                Blood(90);
-            }
+            health -= Soldier1_Controller.damage;
+            Blood(90);
         }
         else if (coll.gameObject.tag == "sword_sol2")
         {
