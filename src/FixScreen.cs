@@ -35,10 +35,10 @@ public class FixScreen : MonoBehaviour {
 				// Touches below y = -0.5083334 are ignored; touches right of the hero move it
 				// forward, left move it back.
 				if(position1.x > GameObject.FindGameObjectWithTag("hero").transform.position.x && position1.y> -1.5250002f/3){
-					Hero_Controller.moveAward=true;
+					Hero_Controller.moveForward=true;
 				}
 				else if(position1.x < GameObject.FindGameObjectWithTag("hero").transform.position.x && position1.y> -1.5250002f/3){
-					Hero_Controller.moveAward=false;
+					Hero_Controller.moveForward=false;
 				}
 
 			}

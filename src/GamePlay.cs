@@ -1169,7 +1169,7 @@ public class GamePlay : MonoBehaviour
 			timeSkill = 12;
 			InvokeRepeating("timeSkillCountDown", 0.0f, 1.0f);
 			skill_enable1 = true;
-			if(Hero_Controller.moveAward)
+			if(Hero_Controller.moveForward)
 			{
 				skill1(new Vector3(GameObject.FindGameObjectWithTag("hero").transform.position.x + 1.2500001f, 0, 0));
 			}
@@ -1219,7 +1219,7 @@ public class GamePlay : MonoBehaviour
 			timeSkill = 12;
 			InvokeRepeating("timeSkillCountDown", 0.0f, 1.0f);
 			skill_enable3=true;
-			if(Hero_Controller.moveAward)
+			if(Hero_Controller.moveForward)
 			{
 				skill3(new Vector3(GameObject.FindGameObjectWithTag("hero").transform.position.x + 1.2500001f, 0.4166667f, 0));
 			}
@@ -1271,7 +1271,7 @@ public class GamePlay : MonoBehaviour
 		// moves by flipping its x scale, not by rotation.
 		GameObject f = Instantiate(iceSkill, pos, fireSkill.transform.rotation)as GameObject;	
 		f.transform.parent = Bg.transform;
-		if(Hero_Controller.moveAward)
+		if(Hero_Controller.moveForward)
 		{
 			f.transform.localScale = new Vector3(1, 1, 1);
 		}
@@ -1497,11 +1497,11 @@ public class GamePlay : MonoBehaviour
 				// This compares against the spawned hero, the one object tagged "hero" in the scene.
 				if(wp.x > GameObject.FindGameObjectWithTag("hero").transform.position.x && wp.y > -0.5083334f)
 				{
-					Hero_Controller.moveAward = true;
+					Hero_Controller.moveForward = true;
 				}
 				else if(wp.x < GameObject.FindGameObjectWithTag("hero").transform.position.x && wp.y > -0.5083334f)
 				{
-					Hero_Controller.moveAward = false;
+					Hero_Controller.moveForward = false;
 				}
 			}
         }

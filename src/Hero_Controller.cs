@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 public class Hero_Controller : MonoBehaviour
 {
-	public static bool moveAward;
+	public static bool moveForward;
 	public static bool status;
 	public static float speed;
 	public static string trig;
@@ -32,7 +32,7 @@ public class Hero_Controller : MonoBehaviour
 		CheckLevel();
 		CheckInfo();
 
-		moveAward = true;
+		moveForward = true;
 		status = true;
 		speed = 0.18f;
 		trig = "idle";
@@ -147,7 +147,7 @@ public class Hero_Controller : MonoBehaviour
 			SortList(GamePlay.listOfEnemy);
 		}
 
-		if(moveAward)
+		if(moveForward)
 		{
 			transform.Translate(Vector3.right * speed * Time.deltaTime);
 

@@ -202,14 +202,14 @@ public class GamePlayTests : GameTest
 		Wait (1);
 		Steer (false);
 		Wait (7);
-		Assert.False (Hero_Controller.moveAward);
+		Assert.False (Hero_Controller.moveForward);
 		Assert.Equal (-1.5f - 10f / 24, Hero ().transform.position.x, 3);
 		Engine.Touch (780, 100);
 		Wait (1);
-		Assert.False (Hero_Controller.moveAward);
+		Assert.False (Hero_Controller.moveForward);
 		Steer (true);
 		Wait (1);
-		Assert.True (Hero_Controller.moveAward);
+		Assert.True (Hero_Controller.moveForward);
 		Assert.Equal (-1.5f - 10f / 24 + 0.18f, Hero ().transform.position.x, 2);
 	}
 
