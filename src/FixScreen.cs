@@ -31,13 +31,13 @@ public class FixScreen : MonoBehaviour {
 			if(touch.phase==TouchPhase.Began){
 				GetComponent<UIScrollView>().enabled=true;
 				
-				Vector3 position1 = GameObject.FindGameObjectWithTag("MainCamera").camera.ScreenToWorldPoint(touch.position);
+				Vector3 wp = GameObject.FindGameObjectWithTag("MainCamera").camera.ScreenToWorldPoint(touch.position);
 				// Touches below y = -0.5083334 are ignored; touches right of the hero move it
 				// forward, left move it back.
-				if(position1.x > GameObject.FindGameObjectWithTag("hero").transform.position.x && position1.y> -1.5250002f/3){
+				if(wp.x > GameObject.FindGameObjectWithTag("hero").transform.position.x && wp.y> -1.5250002f/3){
 					Hero_Controller.moveForward=true;
 				}
-				else if(position1.x < GameObject.FindGameObjectWithTag("hero").transform.position.x && position1.y> -1.5250002f/3){
+				else if(wp.x < GameObject.FindGameObjectWithTag("hero").transform.position.x && wp.y> -1.5250002f/3){
 					Hero_Controller.moveForward=false;
 				}
 

@@ -1422,11 +1422,11 @@ public class GamePlay : MonoBehaviour
 	void lose()
 	{
 		GameObject.FindGameObjectWithTag("scroll").GetComponent<UIScrollView>().enabled = false;
-		GameObject luseAn = Instantiate(loseEff, new Vector3(0, 0, 0), loseEff.transform.rotation)as GameObject;	
-		luseAn.transform.parent = GameObject.FindGameObjectWithTag("MainCamera").transform;
-		luseAn.transform.localScale = loseEff.transform.localScale;
+		GameObject loseAnim = Instantiate(loseEff, new Vector3(0, 0, 0), loseEff.transform.rotation)as GameObject;	
+		loseAnim.transform.parent = GameObject.FindGameObjectWithTag("MainCamera").transform;
+		loseAnim.transform.localScale = loseEff.transform.localScale;
 		iTween.MoveTo(GameObject.FindGameObjectWithTag("logo"), iTween.Hash("position", new Vector3(0, 0, 0), "speed", 1, "easetype", "linear" ) );
-		Destroy(luseAn, 5);
+		Destroy(loseAnim, 5);
 		// Returns to the "Level" scene with a 5-second fade, which matches the 5-second life of
 		// the lose effect above.
 		AutoFade.LoadLevel("Level", 5, 1, Color.black);
