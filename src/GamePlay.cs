@@ -117,7 +117,7 @@ public class GamePlay : MonoBehaviour
 		jo.Call("showDialogGame"); 
 	}
 	
-	public void ShowAdmodFull()
+	public void ShowAdmobFull()
 	{
 		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"); 
 		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
@@ -194,7 +194,7 @@ public class GamePlay : MonoBehaviour
 		// method is absent. Swallowing the exception keeps Start from aborting.
 		try
 		{
-			ShowAdmodFull();
+			ShowAdmobFull();
 		}
 		catch(System.Exception)
 		{
